@@ -3,7 +3,7 @@ using System.Collections.Immutable;
 
 namespace Jaltazo.Utils
 {
-    public readonly struct Outcome<T> : IEquatable<Outcome<T>>
+    public readonly partial struct Outcome<T> : IEquatable<Outcome<T>>
     {
         private readonly dynamic _value;
 

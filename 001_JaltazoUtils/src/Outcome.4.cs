@@ -18,6 +18,7 @@ namespace Jaltazo.Utils {
         /// <param name="error"></param>
         /// <returns></returns>
         public TOut Match<TOut>(Func<T, TOut> resultFunc, [System.Diagnostics.CodeAnalysis.DisallowNull] TOut error) {
+            var _value = this._value;
             TOut localFunction(Func<T, TOut> resultFunc) {
                 return _value switch {
                     T value => resultFunc(value),
@@ -29,24 +30,6 @@ namespace Jaltazo.Utils {
         }
 
         /// <summary>
-        /// Pattern matching (rendezvous)
-        /// </summary>
-        /// <typeparam name="TOut"></typeparam>
-        /// <param name="resultFunc"></param>
-        /// <param name="errorFunc"></param>
-        /// <returns></returns>
-        public TOut Match<TOut>(Func<T, TOut> resultFunc, Func<ErrorList, TOut> errorFunc) {
-            TOut localFunction(Func<T, TOut> resultFunc, Func<ErrorList, TOut> errorFunc) {
-                return _value switch {
-                    T value => resultFunc(value),
-                    _ => errorFunc(_value)
-                };
-            }
-
-            return localFunction(resultFunc, errorFunc);
-        }
-
-        /// <summary>
         /// Async pattern matching (rendezvous)
         /// </summary>
         /// <typeparam name="TOut"></typeparam>
@@ -55,6 +38,7 @@ namespace Jaltazo.Utils {
         /// <returns></returns>
         public async Task<TOut> MatchAsync<TOut>([System.Diagnostics.CodeAnalysis.DisallowNull] TOut result, Func<ErrorList, Task<TOut>> errorFunc)
         {
+            var _value = this._value;
             async Task<TOut> localFunction(TOut result, Func<ErrorList, Task<TOut>> errorFunc)
             {
                 return _value switch
@@ -76,6 +60,7 @@ namespace Jaltazo.Utils {
         /// <param name="errorFunc"></param>
         /// <returns></returns>
         public async Task<TOut> MatchAsync<TOut>(Func<T, TOut> resultFunc, Func<ErrorList, Task<TOut>> errorFunc) {
+            var _value = this._value;
             async Task<TOut> localFunction(Func<T, TOut> resultFunc, Func<ErrorList, Task<TOut>> errorFunc) {
                 return _value switch {
                     ErrorList errorList => await errorFunc(errorList),
@@ -95,6 +80,7 @@ namespace Jaltazo.Utils {
         /// <param name="error"></param>
         /// <returns></returns>
         public async Task<TOut> MatchAsync<TOut>(Func<T, Task<TOut>> resultFunc, [System.Diagnostics.CodeAnalysis.DisallowNull] TOut error) {
+            var _value = this._value;
             async Task<TOut> localFunction(Func<T, Task<TOut>> resultFunc) {
                 return _value switch
                 {
@@ -114,6 +100,7 @@ namespace Jaltazo.Utils {
         /// <param name="errorFunc"></param>
         /// <returns></returns>
         public async Task<TOut> MatchAsync<TOut>(Func<T, Task<TOut>> resultFunc, Func<ErrorList, TOut> errorFunc) {
+            var _value = this._value;
             async Task<TOut> localFunction(Func<T, Task<TOut>> resultFunc, Func<ErrorList, TOut> errorFunc) {
                 return _value switch
                 {
@@ -134,6 +121,7 @@ namespace Jaltazo.Utils {
         /// <param name="errorFunc"></param>
         /// <returns></returns>
         public async Task<TOut> MatchAsync<TOut>(Func<T, Task<TOut>> resultFunc, Func<ErrorList, Task<TOut>> errorFunc) {
+            var _value = this._value;
             async Task<TOut> localFunction(Func<T, Task<TOut>> resultFunc, Func<ErrorList, Task<TOut>> errorFunc) {
                 return _value switch {
                     T value => await resultFunc(value),

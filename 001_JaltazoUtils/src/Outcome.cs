@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace Jaltazo.Utils
 {
-    public static class Outcome
+    public static partial class Outcome
     {
         /// <summary>
         /// T is inferred from the receiver, so 5.AsOutcome() gives an Outcome&lt;int&gt;.

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 
 namespace Jaltazo.Utils {
     public static class Task_Outcome_1Extensions {
-        public static async Task<Outcome<TOut>> BindAsync<T, TOut>(this Task<Outcome<T>> @this, Func<T, Outcome<TOut>> function) => (await @this).Bind(function);
         public static async Task<Outcome<TOut>> BindAsync<T, TExtra1, TOut>(this Task<Outcome<T>> @this, Func<TExtra1, T, Outcome<TOut>> function, TExtra1 extra1) => (await @this).Bind(function, extra1);
 
         public static async Task<Outcome<TOut>> BindAsync<T, TExtra1, TExtra2, TOut>(this Task<Outcome<T>> @this, Func<TExtra1, TExtra2, T, Outcome<TOut>> function, TExtra1 extra1, TExtra2 extra2) => (await @this).Bind(function, extra1, extra2);
@@ -13,7 +12,6 @@ namespace Jaltazo.Utils {
 
         public static async Task<Outcome<TOut>> BindAsync<T, TExtra1, TExtra2, TExtra3, TExtra4, TOut>(this Task<Outcome<T>> @this, Func<TExtra1, TExtra2, TExtra3, TExtra4, T, Outcome<TOut>> function, TExtra1 extra1, TExtra2 extra2, TExtra3 extra3, TExtra4 extra4) => (await @this).Bind(function, extra1, extra2, extra3, extra4);
 
-        public static async Task<Outcome<TOut>> BindAsync<T, TOut>(this Task<Outcome<T>> @this, Func<T, Task<Outcome<TOut>>> function) => await (await @this).BindAsync(function);
         public static async Task<Outcome<TOut>> BindAsync<T, TExtra1, TOut>(this Task<Outcome<T>> @this, Func<TExtra1, T, Task<Outcome<TOut>>> function, TExtra1 extra1) => await (await @this).BindAsync(function, extra1);
 
         public static async Task<Outcome<TOut>> BindAsync<T, TExtra1, TExtra2, TOut>(this Task<Outcome<T>> @this, Func<TExtra1, TExtra2, T, Task<Outcome<TOut>>> function, TExtra1 extra1, TExtra2 extra2) => await (await @this).BindAsync(function, extra1, extra2);
@@ -46,13 +44,10 @@ namespace Jaltazo.Utils {
         public static async Task<TOut> MatchAsync<T, TOut>(this Task<Outcome<T>> @this, [DisallowNull] TOut result, [DisallowNull] TOut error) => (await @this).Match(result, error);
         public static async Task<TOut> MatchAsync<T, TOut>(this Task<Outcome<T>> @this, [DisallowNull] TOut result, Func<ErrorList, TOut> errorFunc) => (await @this).Match(result, errorFunc);
         public static async Task<TOut> MatchAsync<T, TOut>(this Task<Outcome<T>> @this, Func<T, TOut> resultFunc, [DisallowNull] TOut error) => (await @this).Match(resultFunc, error);
-        public static async Task<TOut> MatchAsync<T, TOut>(this Task<Outcome<T>> @this, Func<T, TOut> resultFunc, Func<ErrorList, TOut> errorFunc) => (await @this).Match(resultFunc, errorFunc);
 
         public static async Task<TOut> MatchAsync<T, TOut>(this Task<Outcome<T>> @this, [DisallowNull] TOut result, Func<ErrorList, Task<TOut>> errorFunc) => await (await @this).MatchAsync(result, errorFunc);
         public static async Task<TOut> MatchAsync<T, TOut>(this Task<Outcome<T>> @this, Func<T, Task<TOut>> resultFunc, [DisallowNull] TOut error) => await (await @this).MatchAsync(resultFunc, error);
-        public static async Task<TOut> MatchAsync<T, TOut>(this Task<Outcome<T>> @this, Func<T, Task<TOut>> resultFunc, Func<ErrorList, TOut> errorFunc) => await (await @this).MatchAsync(resultFunc, errorFunc);
         public static async Task<TOut> MatchAsync<T, TOut>(this Task<Outcome<T>> @this, Func<T, TOut> resultFunc, Func<ErrorList, Task<TOut>> errorFunc) => await (await @this).MatchAsync(resultFunc, errorFunc);
-        public static async Task<TOut> MatchAsync<T, TOut>(this Task<Outcome<T>> @this, Func<T, Task<TOut>> resultFunc, Func<ErrorList, Task<TOut>> errorFunc) => await (await @this).MatchAsync(resultFunc, errorFunc);
 
 
         public static async Task<Outcome<T>> TeeAsync<T>(this Task<Outcome<T>> @this, Action action) => (await @this).Tee(action);

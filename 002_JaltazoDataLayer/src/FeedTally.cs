@@ -62,7 +62,7 @@ namespace Jaltazo.DataLayer
 
         public void ConvertToBags()
         {
-            foreach (var id in Keys)
+            foreach (var id in Keys.ToList())
                 this[id] = BagsOfProduct(id);
         }
 

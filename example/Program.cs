@@ -1,7 +1,7 @@
 /*
- * A short console caller of the DataLayer: it saves a species, a product, a customer and a feed
- * plan with two batches into the data folder given as its argument, reloads the folder, prints the
- * plan's customer, weeks and weekly deliveries, and saves the settings beside the data.
+ * A short console caller of the DataLayer: it saves a species, two products, a customer and a
+ * feed plan with two batches into the data folder given as its argument, reloads the folder,
+ * prints the plan's customer, weeks and weekly deliveries, and saves the settings beside the data.
  */
 using System;
 using System.Collections.Generic;
@@ -38,10 +38,10 @@ namespace Jaltazo.Example
                 WeekCommencing = monday,
                 Batches = new List<Batch>
                 {
-                    new Batch { Week = 0, ArrivalDate = monday, Birds = 1000, SpeciesID = species.ID, WeeksToFeed = 3,
-                        BatchWeeks = Enumerable.Range(0, 3).Select(w => new BatchWeek { Week = w, ProductID = starter.ID, BagsPerWeek = 40, Cost = 20 }).ToList() },
-                    new Batch { Week = 1, ArrivalDate = monday.AddDays(7), Birds = 2000, SpeciesID = species.ID, WeeksToFeed = 2,
-                        BatchWeeks = Enumerable.Range(0, 2).Select(w => new BatchWeek { Week = w, ProductID = grower.ID, BagsPerWeek = 10, Cost = 20 }).ToList() },
+                    new Batch { Week = 0, Birds = 1000, SpeciesID = species.ID, WeeksToFeed = 3,
+                        BatchWeeks = Enumerable.Range(0, 3).Select(w => new BatchWeek { Week = w, ProductID = starter.ID, BagsPerWeek = 40, Cost = 20 }).ToList() }.UpdateArrivalDate(monday),
+                    new Batch { Week = 1, Birds = 2000, SpeciesID = species.ID, WeeksToFeed = 2,
+                        BatchWeeks = Enumerable.Range(0, 2).Select(w => new BatchWeek { Week = w, ProductID = grower.ID, BagsPerWeek = 10, Cost = 20 }).ToList() }.UpdateArrivalDate(monday),
                 }
             };
             var saved = DB.FeedPlans.Save(plan);

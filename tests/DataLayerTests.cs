@@ -92,6 +92,23 @@ namespace Jaltazo.Tests
         }
 
         [Fact]
+        public void LoadDataMovesNewIDsPastTheStoredOnes()
+        {
+            var folder = LoadNewFolder();
+            DB.Customers.Save(new Customer { Name = "Meadow Eggs" } with { ID = 500 });
+            DB.Products.Save(new Product { Code = "P1" } with { ID = 700 });
+            DB.LoadData(folder);
+
+            var customer = new Customer { Name = "Hill Farm" };
+            Assert.Equal(501, customer.ID);
+            Assert.Equal(701, new Product().ID);
+            DB.Customers.Save(customer);
+            DB.LoadData(folder);
+            Assert.Equal("Meadow Eggs", DB.Customers.Get(500).Result.Name);
+            Assert.Equal(2, DB.Customers.Items.Count);
+        }
+
+        [Fact]
         public void RepositoriesWithoutAFileReturnErrors()
         {
             DB.Customers = null;

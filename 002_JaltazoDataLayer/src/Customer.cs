@@ -19,7 +19,7 @@ namespace Jaltazo.DataLayer
         private static int _nextID = 1;
         /// <summary>
         /// The lock ensures that concurrent creations never get the same ID; the first call returns
-        /// 1.
+        /// 1, or one above the highest stored ID once DB.LoadData has run.
         /// </summary>
         private static int NextID()
         {
@@ -29,7 +29,7 @@ namespace Jaltazo.DataLayer
             }
         }
 
-        private static void SetNextID(int nextID) => _nextID = nextID;
+        internal static void SetNextID(int nextID) => _nextID = nextID;
 
         readonly string _name = string.Empty;
         readonly string _contact = string.Empty;
@@ -84,8 +84,8 @@ namespace Jaltazo.DataLayer
         }
 
         /// <summary>
-        /// Takes the next counter value, so every new customer gets a distinct ID starting at 1,
-        /// with timestamps set by the base constructor.
+        /// Takes the next counter value, so every new customer gets a distinct ID starting at 1 (or
+        /// above the highest loaded ID), with timestamps set by the base constructor.
         /// </summary>
         public Customer()
         {

@@ -2,8 +2,10 @@
  * Holds one shared repository for each data set: customers, feed plans, products and species. Each
  * getter creates an empty repository on first read if none is set. LoadData replaces all four with
  * repositories built from files in one folder, so code that reads before LoadData sees empty
- * repositories.
+ * repositories, and moves each type's ID counter to one above the highest ID it loaded.
  */
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json;
 using Jaltazo.Utils;
 
@@ -55,8 +57,14 @@ namespace Jaltazo.DataLayer
             _feedPlans = new FeedPlanRepository(_dataPath + @"feedplans.dat");
             _products = new ProductRepository(_dataPath + @"products.dat");
             _species = new SpeciesRepository(_dataPath + @"species.dat");
+            Customer.SetNextID(NextID(_customers.Items.Select(h => h.ID)));
+            FeedPlan.SetNextID(NextID(_feedPlans.Items.Select(h => h.ID)));
+            Product.SetNextID(NextID(_products.Items.Select(p => p.ID)));
+            Jaltazo.DataLayer.Species.SetNextID(NextID(_species.Items.Select(s => s.ID)));
             return Unit.Default;
         }
+
+        static int NextID(IEnumerable<int> storedIDs) => storedIDs.DefaultIfEmpty().Max() + 1;
 
     }
 }

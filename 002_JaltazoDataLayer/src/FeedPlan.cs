@@ -50,7 +50,7 @@ namespace Jaltazo.DataLayer
             }
         }
 
-        static void SetNextID(int nextID) => _nextID = nextID;
+        internal static void SetNextID(int nextID) => _nextID = nextID;
 
         /// <summary>
         /// One shared instance with ID 0 and no batches, built on first use.

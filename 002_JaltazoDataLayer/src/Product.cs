@@ -42,7 +42,7 @@ namespace Jaltazo.DataLayer
         /// <summary>
         /// Sets the ID the next parameterless construction receives.
         /// </summary>
-        static void SetNextID(int nextID) => _nextID = nextID;
+        internal static void SetNextID(int nextID) => _nextID = nextID;
 
         static readonly Lazy<Product> _empty = new(() => new Product(0, DateTime.MinValue, DateTime.MinValue, false, string.Empty, string.Empty, string.Empty, 0.0m, string.Empty, string.Empty, string.Empty, false, 0.0m));
 

@@ -29,7 +29,8 @@ namespace Jaltazo.DataLayer
         }
 
         /// <summary>
-        /// Each new species takes the next counter value, so IDs rise by one from 1.
+        /// Each new species takes the next counter value, so IDs rise by one from 1, or from one
+        /// above the highest stored ID once DB.LoadData has run.
         /// </summary>
         public Species()
         {
@@ -47,7 +48,7 @@ namespace Jaltazo.DataLayer
                 return _nextID++;
             }
         }
-        static void SetNextID(int nextID)
+        internal static void SetNextID(int nextID)
         {
             _nextID = nextID;
         }

@@ -144,6 +144,7 @@ namespace Jaltazo.Tests
             Assert.Equal($"{12500:#,###,##0} Broilers", batch.DisplayBirds);
             Assert.Equal($"{12500:#,###,##0} Species not found", (batch with { SpeciesID = species.ID + 1000 }).DisplayBirds);
             Assert.Equal(new ProposalBatch(12500, "Broilers", 0, 4), batch.ToProposalBatch());
+            Assert.Single(new HashSet<Batch> { batch, NewBatch(0, 12500, species.ID, 7, 4, 4) });
 
             Assert.Equal(Monday.AddDays(21), batch.BatchEnd);
             Assert.Equal(Monday.AddDays(14), batch.UpdateArrivalDate(Monday.AddDays(14)).ArrivalDate);
@@ -180,6 +181,14 @@ namespace Jaltazo.Tests
             var single = Proposal.Calculate(SavePlan(100));
             Assert.Equal(3.0m, single.Weeks[0].Delivery[1]);
             Assert.Equal(1.0m, single.Weeks[0].Delivery[2]);
+
+            // No feed is lost when the last week, or the first, needs more than the maximum.
+            foreach (var maxDeliverySize in new[] { 1.5m, 0.5m })
+            {
+                var weeks = Proposal.Calculate(SavePlan(maxDeliverySize)).Weeks;
+                Assert.Equal(3.0m, weeks.Sum(w => w.Delivery.BagsOfProduct(1)));
+                Assert.Equal(1.0m, weeks.Sum(w => w.Delivery.BagsOfProduct(2)));
+            }
         }
 
         [Fact]

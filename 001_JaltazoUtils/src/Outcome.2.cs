@@ -40,7 +40,7 @@ namespace Jaltazo.Utils
         public bool Equals(Outcome<T> other) => _value.Equals(other._value);
         public bool Equals(T other) => _value is T && _value.Equals(other);
         public bool Equals(ErrorList other) => _value is ErrorList value && value.Equals(other);
-        public override bool Equals(object other) => other != null && _value.Equals(other);
+        public override bool Equals(object other) => other is Outcome<T> outcome ? Equals(outcome) : other != null && _value.Equals(other);
 
         public static bool operator ==(Outcome<T> value1, Outcome<T> value2) => value1.Equals(value2);
         public static bool operator !=(Outcome<T> value1, Outcome<T> value2) => !value1.Equals(value2);

@@ -19,7 +19,8 @@ namespace Jaltazo.DataLayer
         public DateTime ArrivalDate { get; init; }
         public int Birds { get; init; }
         public int SpeciesID { get; init; }
-        public int AgeOnFarm { get; init; }
+        private int _ageOnFarm;
+        public int AgeOnFarm { get => _ageOnFarm; init { _ageOnFarm = value; _displayAgeOnFarm = null; } }
         public int WeeksToFeed { get; init; }
  
         private List<BatchWeek>? _batchWeeks;
@@ -76,16 +77,16 @@ namespace Jaltazo.DataLayer
             if (WeeksToFeed != other.WeeksToFeed) return false;
 
             // The counts must match first, because the loop below only checks that each entry of
-            // this batch has an equal entry in the other.
+            // this batch appears as often in the other.
             if (BatchWeeks.Count != other.BatchWeeks.Count) return false;
 
             foreach (var bw in BatchWeeks)
-                if(!other.BatchWeeks.Any(bw.Equals)) return false;
+                if(BatchWeeks.Count(bw.Equals) != other.BatchWeeks.Count(bw.Equals)) return false;
 
             return true;
         }
 
-        public override int GetHashCode() => base.GetHashCode();
+        public override int GetHashCode() => (Week, ArrivalDate, Birds, SpeciesID, AgeOnFarm, WeeksToFeed, BatchWeeks.Count).GetHashCode();
 
         public FeedQuantity FeedRequirements(DateTime week)
         {

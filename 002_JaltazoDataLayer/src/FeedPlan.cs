@@ -93,7 +93,7 @@ namespace Jaltazo.DataLayer
 
         /// <summary>
         /// Checks customer, week, RelativeBatches and batch count, then requires each batch here to
-        /// equal some batch in the other plan, in any order. ID and base fields are not compared.
+        /// appear as often in the other plan, in any order. ID and base fields are not compared.
         /// </summary>
         public virtual bool Equals(FeedPlan other)
         {
@@ -105,14 +105,14 @@ namespace Jaltazo.DataLayer
             || this.Batches.Count!=other.Batches.Count)
                 return false;
             foreach (var batch in this.Batches)
-                if (!other.Batches.Any(b => b.Equals(batch)))
+                if (this.Batches.Count(b => b.Equals(batch)) != other.Batches.Count(b => b.Equals(batch)))
                     return false;
             return true;
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (CustomerID, WeekCommencing, RelativeBatches, Batches.Count).GetHashCode();
         }
 
         public BaseHeader ExtractHeader() => new FeedPlanHeader()

@@ -132,8 +132,9 @@ namespace Jaltazo.DataLayer
                     // some left, and stays put when a product is used up and removed, because the
                     // next product moves into that position; it wraps to 0 at the end. With A 0.05
                     // and B 0.1 the steps go A to 0.025, B to 0.075, then A to 0 and removed, then
-                    // B alone. The loop stops early if the week runs out of products.
-                    for (int skipped = 0; dispatchSize < maxDeliverySize && toDeliver.Keys.Count > 0; )
+                    // B alone. The loop stops early if the week runs out of products. At the last
+                    // week it takes all that is left, as no later delivery follows.
+                    for (int skipped = 0; (dispatchSize < maxDeliverySize || i == weeksToDisplay) && toDeliver.Keys.Count > 0; )
                     {
                         dispatchSize += buyback;
 
@@ -160,8 +161,9 @@ namespace Jaltazo.DataLayer
                         }
                     }
 
-                    // Assign dispatch to its week. 
-                    weeks[dispatchStart].Delivery.Copy(dispatchTotal);
+                    // Assign dispatch to its week. A close in week 1 leaves the next delivery at
+                    // index 0 too, so it is added to the one already there.
+                    weeks[dispatchStart].Delivery.Add(dispatchTotal);
 
                     // We'll also need to track all the product IDs used, so let's add them.
                     foreach (var key in dispatchTotal.ProductIDs)

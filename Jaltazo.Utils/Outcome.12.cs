@@ -1,7 +1,0 @@
-using System;
-using System.Text.Json.Serialization;
-
-namespace Jaltazo.Utils {
-    public readonly partial struct Outcome<T> : IEquatable<Outcome<T>> {
-    }
-}

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 
 namespace Jaltazo.Utils {
-    public static class Task_Outcome_1Extensions {
+    public static class TaskOutcomeExtensions {
         public static async Task<Outcome<TOut>> BindAsync<T, TExtra1, TOut>(this Task<Outcome<T>> @this, Func<TExtra1, T, Outcome<TOut>> function, TExtra1 extra1) => (await @this).Bind(function, extra1);
 
         public static async Task<Outcome<TOut>> BindAsync<T, TExtra1, TExtra2, TOut>(this Task<Outcome<T>> @this, Func<TExtra1, TExtra2, T, Outcome<TOut>> function, TExtra1 extra1, TExtra2 extra2) => (await @this).Bind(function, extra1, extra2);

@@ -29,7 +29,7 @@ namespace Jaltazo.DataLayer
         // display calculated values
 
         [JsonIgnore]
-        public string DisplayArrivalDate => ArrivalDate.ToString($"dd MMMM yyyy");
+        public string DisplayArrivalDate => ArrivalDate.ToString("dd MMMM yyyy");
 
         private string? SpeciesName
         {

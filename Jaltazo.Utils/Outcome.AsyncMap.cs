@@ -13,8 +13,8 @@ namespace Jaltazo.Utils
             TExtra3 extra3)
         {
             return _value is T
-                ? await function(extra1, extra2, extra3, (dynamic)_value)
-                : (dynamic)_value;
+                ? await function(extra1, extra2, extra3, _value)
+                : _value;
         }
 
         public async Task<Outcome<TOut>> Map<TExtra1, TExtra2, TExtra3, TExtra4, TOut>(
@@ -25,8 +25,8 @@ namespace Jaltazo.Utils
             TExtra4 extra4)
         {
             return _value is T
-                ? await function(extra1, extra2, extra3, extra4, (dynamic)_value)
-                : (dynamic)_value;
+                ? await function(extra1, extra2, extra3, extra4, _value)
+                : _value;
         }
 
         public async Task<TOut> Match<TOut>(
@@ -34,6 +34,6 @@ namespace Jaltazo.Utils
             Func<ErrorList, Task<TOut>> errorFunc) =>
             _value is T
                 ? result
-                : await errorFunc((dynamic)_value);
+                : await errorFunc(_value);
     }
 }

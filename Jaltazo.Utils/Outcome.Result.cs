@@ -26,7 +26,7 @@ namespace Jaltazo.Utils
             {
                 if (!(_value is ErrorList e))
                 {
-                    throw new InvalidOperationException($"There are no errors.");
+                    throw new InvalidOperationException("There are no errors.");
                 }
                 return e;
             }
@@ -54,7 +54,7 @@ namespace Jaltazo.Utils
         {
             if (_value is T)
             {
-                await action((dynamic)_value);
+                await action(_value);
             }
             return this;
         }
@@ -124,11 +124,11 @@ namespace Jaltazo.Utils
         {
             if (_value is T)
             {
-                return await resultFunc((dynamic)_value);
+                return await resultFunc(_value);
             }
             else
             {
-                return await errorFunc((dynamic)_value);
+                return await errorFunc(_value);
             }
         }
     }

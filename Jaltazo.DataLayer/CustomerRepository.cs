@@ -22,10 +22,8 @@ namespace Jaltazo.DataLayer
             // padding 1, and so "C000042"; IDs longer than six digits lose their leading digits.
             string identifier = "C";
             string ID = "00000" + id.ToString();
-            int idLength = ID.Length;
-            int zeroPadding = idLength - 6;
-            int idSubStrLength = idLength - zeroPadding;
-            return identifier + ID.Substring(zeroPadding, idSubStrLength);
+            int zeroPadding = ID.Length - 6;
+            return identifier + ID.Substring(zeroPadding);
         }
 
         // Is name in the repository already?

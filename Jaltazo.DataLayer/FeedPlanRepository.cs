@@ -15,10 +15,8 @@ namespace Jaltazo.DataLayer
             // "FP000042".
             string identifier = "FP";
             string ID = "00000" + id.ToString();
-            int idLength = ID.Length;
-            int zeroPadding = idLength - 6;
-            int idSubStrLength = idLength - zeroPadding;
-            return identifier + ID.Substring(zeroPadding, idSubStrLength);
+            int zeroPadding = ID.Length - 6;
+            return identifier + ID.Substring(zeroPadding);
         }
     }
 }

@@ -11,9 +11,8 @@ namespace Jaltazo.DataLayer
         public decimal Quantity { get; }
         public FeedQuantity(int productID, decimal quantity)
         {
-            (int ProductID, decimal Quantity) tmp = (productID, quantity);
-            ProductID = tmp.ProductID;
-            Quantity = tmp.Quantity;
+            ProductID = productID;
+            Quantity = quantity;
         }
         static readonly Lazy<FeedQuantity> _empty = new(() => new FeedQuantity(0, 0));
 

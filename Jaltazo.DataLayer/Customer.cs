@@ -39,9 +39,9 @@ namespace Jaltazo.DataLayer
         readonly string _email = string.Empty;
         readonly decimal _maxDeliverySize;
 
-        private static readonly Lazy<Customer> _species = new(() => new
+        private static readonly Lazy<Customer> _empty = new(() => new
             (0, DateTime.MinValue, DateTime.MinValue, false, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, decimal.Zero));
-        public static Customer Empty { get => _species.Value; }
+        public static Customer Empty { get => _empty.Value; }
 
         public string Name { get => _name; init => _name = value; }
         public string Contact { get => _contact; init => _contact = value; }
